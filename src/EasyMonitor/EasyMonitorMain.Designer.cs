@@ -867,6 +867,7 @@ namespace EasyMonitor
             this.serialPort.BaudRate = 2400;
             this.serialPort.DtrEnable = true;
             this.serialPort.ReadTimeout = 10;
+            this.serialPort.ErrorReceived += new System.IO.Ports.SerialErrorReceivedEventHandler(this.serialPort_ErrorReceived);
             // 
             // serialPortDebug
             // 

@@ -3,6 +3,8 @@ using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data;
+using System.Drawing;
+using System.Drawing.Printing;
 using System.Globalization;
 using System.IO;
 using System.IO.Ports;
@@ -43,9 +45,9 @@ namespace EasyMonitor
 		{
 			EasyMonitorMain emm = (EasyMonitorMain)obj;
 			
-			// -1 is SerialPort.InfiniteTimeout, so while idle ReadByte blocks until a byte comes
-			// or the port is closed.
-			int nShortTimeout = -1;
+			// While idle ReadByte waits at most this long, so the loop sees a closed port soon
+			// after Close (under Mono, Close does not end a ReadByte that waits without timeout).
+			int nShortTimeout = 100;
 			// The long timeout only applies once a first byte has arrived; a gap of this many
 			// milliseconds then ends the frame. Without expert settings it is fixed at 20 ms.
 			int nLongTimeout = Settings.Default.ExpertSettings ? Convert.ToInt32(Settings.Default.Timeout) : 20;
@@ -1827,6 +1829,53 @@ namespace EasyMonitor
 		
 		void btnPrintAddrConfig_Click(object sender, EventArgs e)
 		{
+			PrintDialog printDialog = new PrintDialog();
+			printDialog.UseEXDialog = true;
+			printDialog.Document = CreateAddrPrintDocument();
+			
+			if (printDialog.ShowDialog(this) == DialogResult.OK)
+				printDialog.Document.Print();
+		}
+		
+		/// <summary>
+		/// Prints the rows of the address table as the grid shows them, under the column heads,
+		/// going on to a further page where the rows do not fit.
+		/// </summary>
+		PrintDocument CreateAddrPrintDocument()
+		{
+			PrintDocument doc = new PrintDocument();
+			doc.DocumentName = pageAdrConfig.Text;
+			int nRow = 0;
+			doc.BeginPrint += delegate { nRow = 0; };
+			doc.PrintPage += delegate(object sender, PrintPageEventArgs e)
+			{
+				float fLine = dgvAddr.Font.GetHeight(e.Graphics) * 1.2f;
+				float y = e.MarginBounds.Top;
+				
+				// The column heads stand at the top of every page.
+				DrawAddrLine(e, null, y);
+				for (y += fLine; nRow < dgvAddr.Rows.Count && y + fLine <= e.MarginBounds.Bottom; y += fLine)
+					DrawAddrLine(e, dgvAddr.Rows[nRow++], y);
+				
+				e.HasMorePages = nRow < dgvAddr.Rows.Count;
+			};
+			return doc;
+		}
+
+		/// <summary>
+		/// Draws the texts of one grid row, or the column heads when row is null, with the columns
+		/// spread over the width of the page.
+		/// </summary>
+		void DrawAddrLine(PrintPageEventArgs e, DataGridViewRow row, float y)
+		{
+			float fScale = (float)e.MarginBounds.Width / dgvAddr.Columns.GetColumnsWidth(DataGridViewElementStates.Visible);
+			float x = e.MarginBounds.Left;
+			foreach (DataGridViewColumn column in dgvAddr.Columns)
+			{
+				object value = row == null ? column.HeaderText : row.Cells[column.Index].FormattedValue;
+				e.Graphics.DrawString(Convert.ToString(value, CultureInfo.CurrentCulture), dgvAddr.Font, Brushes.Black, x, y);
+				x += column.Width * fScale;
+			}
 		}
 
 		void controlManufacturer_CheckChanged(object sender, EventArgs e)

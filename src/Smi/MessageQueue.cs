@@ -23,6 +23,7 @@ namespace Smi
 
 		public enum TransmitError {
 			NoError		= 0x0,
+			None			= NoError,
 			ChecksumError	= 0x1,
 			ReflectionError	= 0x2,
 			Timeout			= 0x3,
