@@ -25,17 +25,25 @@ namespace EasyMonitor.Tests
 		static Control Start()
 		{
 			Control control = null;
+			Exception error = null;
 			ManualResetEvent ready = new ManualResetEvent(false);
 			Thread thread = new Thread(() => {
-				control = new Control();
-				control.CreateControl();
+				try {
+					control = new Control();
+					control.CreateControl();
+				} catch (Exception e) {
+					error = e;
+				}
 				ready.Set();
-				Application.Run();
+				if (error == null)
+					Application.Run();
 			});
 			thread.IsBackground = true;
 			thread.SetApartmentState(ApartmentState.STA);
 			thread.Start();
 			ready.WaitOne();
+			if (error != null)
+				throw error;
 			return control;
 		}
 

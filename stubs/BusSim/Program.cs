@@ -76,6 +76,8 @@ namespace BusSim
 					if (answer != null)
 						output.AddRange(answer);
 				}
+				// The echo comes as late as on the wire at 2400 baud: about 4 ms a byte.
+				System.Threading.Thread.Sleep(4 * n);
 				write(master, output.ToArray(), (IntPtr)output.Count);
 			}
 		}
