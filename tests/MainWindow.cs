@@ -94,10 +94,17 @@ namespace EasyMonitor.Tests
 			WaitFor(() => !dialog.Visible, "the dialog to close");
 		}
 
-		/// <summary>Answers an open or save file dialog with the given path.</summary>
+		/// <summary>
+		/// Answers an open or save file dialog with the given path, after a click on "Personal":
+		/// Mono's dialog may start in a folder that no longer exists and then refuses any name typed.
+		/// </summary>
 		public static void ChooseFile(Form main, string path)
 		{
 			Form dialog = Dialog(main);
+			Run(() => {
+				Control personal = All(dialog).First(c => c.Text == "Personal");
+				personal.GetType().GetMethod("PerformClick", BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).Invoke(personal, null);
+			});
 			Run(() => All(dialog).OfType<ComboBox>().First(c => c.Visible && c.DropDownStyle == ComboBoxStyle.DropDown).Text = path);
 			Press(dialog, "Save", "Open", "OK");
 		}

@@ -1868,7 +1868,10 @@ namespace EasyMonitor
 		/// </summary>
 		void DrawAddrLine(PrintPageEventArgs e, DataGridViewRow row, float y)
 		{
-			float fScale = (float)e.MarginBounds.Width / dgvAddr.Columns.GetColumnsWidth(DataGridViewElementStates.Visible);
+			int nWidth = 0;
+			foreach (DataGridViewColumn column in dgvAddr.Columns)
+				nWidth += column.Width;
+			float fScale = (float)e.MarginBounds.Width / nWidth;
 			float x = e.MarginBounds.Left;
 			foreach (DataGridViewColumn column in dgvAddr.Columns)
 			{
