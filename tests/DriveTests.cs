@@ -44,6 +44,16 @@ namespace EasyMonitor.Tests
 				Assert.Equal(buttons.Length, w.Log.Count);
 				Assert.All(w.Log, row => Assert.Equal("ACK", row.Answer));
 				Assert.All(w.Log, row => Assert.Equal(row.Sent, row.Message));
+
+				// text that is no number, or a number out of range, is shown and nothing is sent
+				foreach (string[] entry in new[] { new[] { "tbUpDegree", "abc", "btnUpStep" }, new[] { "tbDownDegree", "600", "btnDownStep" }, new[] { "tbTargetPos", "150", "btnGotoPos" } })
+				{
+					Ui.Run(() => w.Get<TextBox>(entry[0]).Text = entry[1]);
+					w.Post(entry[2]);
+					Ui.Press(w.Dialog(), "OK");
+				}
+				w.Idle("nothing sent");
+				Assert.Equal(buttons.Length, w.Log.Count);
 			}
 		}
 

@@ -97,14 +97,20 @@ namespace EasyMonitor.Tests
 			Assert.Null(got[1].SerialError);
 		}
 
-		[Fact]
-		public void QueueAnswerChecksErrorsInOrderAndResends()
+		static Message ReadPosition()
 		{
-			MessageQueue queue = new MessageQueue();
 			Message msg = new Message(true);
 			msg.StartByte.Read = true;
 			msg.StartByte.StdFormat = true;
 			msg.AddBlock(0x05);
+			return msg;
+		}
+
+		[Fact]
+		public void QueueAnswerChecksErrorsInOrderAndResends()
+		{
+			MessageQueue queue = new MessageQueue();
+			Message msg = ReadPosition();
 			List<MessageQueue.TransmitError> errors = new List<MessageQueue.TransmitError>();
 			queue.Add(msg, cb => { errors.Add(cb.Error); if (cb.Tries < 1) cb.ResendMsg(); return true; }, null);
 
@@ -126,6 +132,29 @@ namespace EasyMonitor.Tests
 				MessageQueue.TransmitError.ReflectionError,
 				MessageQueue.TransmitError.Timeout,
 				MessageQueue.TransmitError.ChecksumError }, errors.ToArray());
+
+			queue.Add(msg, null, null);	// a message without callback leaves the queue on its answer
+			queue.Answer(Parse(msg.GetBytes()), Parse(Message.ACK), false);
+			Assert.Equal(0, queue.Count);
+		}
+
+		[Fact]
+		public void QueueAnswerFromBytesHandsTheAnswerAfterTheEchoOn()
+		{
+			MessageQueue queue = new MessageQueue();
+			Message msg = ReadPosition();
+			MessageQueue.CallbackData got = null;
+			queue.Add(msg, cb => { got = cb; return true; }, null);
+
+			Message answer = new Message(true);
+			answer.StartByte.Byte = 0xef;
+			answer.AddBlock(0x05).ParamWord = 0x8000;
+			Assert.True(queue.Answer(queue.Send().Concat(answer.GetBytes()).ToArray(), false));
+			Assert.Equal(MessageQueue.TransmitError.NoError, got.Error);
+			Assert.Same(msg, got.msgSent);
+			Assert.True(got.msgAnswer.Equals(answer));
+			Assert.Equal(0x8000, got.msgAnswer[0].ParamWord);
+			Assert.Equal(0, queue.Count);
 		}
 	}
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using System.Diagnostics;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -128,6 +129,40 @@ namespace EasyMonitor.Tests
 				CurrencyManager source = (CurrencyManager)new BindingContext()[new DataView(table)];
 				Assert.Equal("00ffh", column.ValueToString(255L, source, 0));
 				Assert.Equal("********", column.ValueToString(255L, source, 1));
+			});
+		}
+
+		[Fact]
+		public void GridColumnPaintsTextAndEmptyValues()
+		{
+			DataTable table = new DataTable("Params");
+			table.Columns.Add("Name", typeof(string));
+			table.Columns.Add("Wert", typeof(long));
+			table.Rows.Add("Laufzeit", 255L);
+			table.Rows.Add("Leer", DBNull.Value);
+			Ui.Run(() => {
+				DataGridTableStyle style = new DataGridTableStyle();
+				style.MappingName = "Params";
+				DataGridEXTextBoxColumn name = new DataGridEXTextBoxColumn(), value = new DataGridEXTextBoxColumn();
+				name.MappingName = "Name";
+				value.MappingName = "Wert";
+				value.Base = 16;
+				style.GridColumnStyles.Add(name);
+				style.GridColumnStyles.Add(value);
+				using (DataGrid grid = new DataGrid())
+				using (Bitmap bitmap = new Bitmap(200, 20))
+				using (Graphics g = Graphics.FromImage(bitmap))
+				{
+					grid.BindingContext = new BindingContext();
+					grid.TableStyles.Add(style);
+					grid.DataSource = table;
+					CurrencyManager source = (CurrencyManager)grid.BindingContext[table];
+					MethodInfo paint = typeof(DataGridEXTextBoxColumn).GetMethod("Paint", BindingFlags.NonPublic | BindingFlags.Instance, null,
+						new[] { typeof(Graphics), typeof(Rectangle), typeof(CurrencyManager), typeof(int), typeof(Brush), typeof(Brush), typeof(bool) }, null);
+					foreach (DataGridEXTextBoxColumn column in new[] { name, value })
+						for (int row = 0; row < 2; row++)
+							paint.Invoke(column, new object[] { g, new Rectangle(0, 0, 200, 20), source, row, Brushes.White, Brushes.Black, false });
+				}
 			});
 		}
 	}

@@ -79,9 +79,10 @@ namespace EasyMonitor
         public void CreateControls()
         {
             SuspendLayout();
-            // Removes the old buttons when the data source changes, so the list is never
-            // duplicated.
-            Controls.Clear();
+            // Removes and disposes the old buttons when the data source changes, so the list is
+            // never duplicated.
+            while(Controls.Count > 0)
+                Controls[0].Dispose();
             Size sBtn = new Size(200, 20);
             Point aPos = new Point(8,0);
             RadioButton r = new RadioButton();
@@ -92,11 +93,11 @@ namespace EasyMonitor
             r.Text     = Resources.AllManu;
             r.TabIndex = 0;
             r.TabStop  = true;
+            r.CheckedChanged += new EventHandler(r_CheckedChanged);
             // Checking this before the button is added fires the handler at once, setting
             // Selection to 0 before any CheckChanged subscriber can see the control.
             r.Checked  = true;
             r.CheckAlign = ContentAlignment.MiddleLeft;
-            r.CheckedChanged += new EventHandler(r_CheckedChanged);
             aPos.Offset(0,20);
             Controls.Add(r);
 

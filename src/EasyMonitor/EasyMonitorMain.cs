@@ -553,6 +553,10 @@ namespace EasyMonitor
 				paramsRow.AcceptChanges();
 				dgvParams.Refresh();
 	
+				// A read-back after a write is a single request, as below.
+				if (pd.bValueSet)
+					return false;
+				
 				// nächsten Parameter lesen
 				pd.nRow = GetNextReadRow(pd.nRow + 1);
 				
@@ -773,7 +777,7 @@ namespace EasyMonitor
 				{
 					paramsRow.AcceptChanges();
 					DataGridViewRow dgvr = dgvParams.Rows[(int)cb.O];
-					dgvr.Cells[2].Style.ApplyStyle(dgvr.DefaultCellStyle);
+					dgvr.Cells[2].Style.ApplyStyle(dgvr.InheritedStyle);
 					dgvParams.Refresh();
 				}
 				else
@@ -1180,7 +1184,15 @@ namespace EasyMonitor
 				{
 					smiData.Addr.AddAddrRow(0, 0, sid.nManu, 0, "Suchmaske=0").AcceptChanges();
 					
-					SearchIDs(sid.nManu + 1, cb);
+					if (sid.nManu < 15)
+					{
+						SearchIDs(sid.nManu + 1, cb);
+					}
+					else
+					{
+						progressAddr.Value = 0;
+						labelProgressAddr.Text = String.Empty;
+					}
 					return true;
 				}
 			}
@@ -1235,7 +1247,7 @@ namespace EasyMonitor
 					if (nIndex >= _log.Count)
 						break;
 					
-					logData = _log[_log.Count - 1];
+					logData = _log[nIndex];
 					break;
 				}
 			}
@@ -1261,7 +1273,7 @@ namespace EasyMonitor
 		
 		void WriteLog(string strPath)
 		{
-			StreamWriter sw = new StreamWriter(strPath, false, System.Text.Encoding.ASCII);
+			using StreamWriter sw = new StreamWriter(strPath, false, System.Text.Encoding.ASCII);
 			foreach (DataGridViewRow dgvr in dgLog.Rows)
 			{
 				bool bFirst = true;
@@ -1404,45 +1416,58 @@ namespace EasyMonitor
 			
 			Message.Block block = null;
 			
-			if (sender == btnDown)
+			try
 			{
-				block = msg.AddBlock(0x02);
+				if (sender == btnDown)
+				{
+					block = msg.AddBlock(0x02);
+				}
+				else if (sender == btnDownStep)
+				{
+					block = msg.AddBlock(0x02);
+					// The entry is halved before sending, so the device gets units of 2 degrees.
+					// Example: 90 is sent as 45. Values of 512 and more overflow the byte and
+					// non-numeric text throws; both are shown and nothing is sent.
+					block.Param = checked((byte)(Convert.ToUInt16(tbDownDegree.Text, Thread.CurrentThread.CurrentUICulture) / 2));
+				}
+				else if (sender == btnUp)
+				{
+					block = msg.AddBlock(0x01);
+				}
+				else if (sender == btnUpStep)
+				{
+					block = msg.AddBlock(0x01);
+					block.Param = checked((byte)(Convert.ToUInt16(tbUpDegree.Text, Thread.CurrentThread.CurrentUICulture) / 2));
+				}
+				else if (sender == btnStop)
+				{
+					block = msg.AddBlock(0x00);
+				}
+				else if (sender == btnPos1)
+				{
+					block = msg.AddBlock(0x03);
+				}
+				else if (sender == btnPos2)
+				{
+					block = msg.AddBlock(0x04);
+				}
+				else if (sender == btnGotoPos)
+				{
+					block = msg.AddBlock(0x05);
+					// Percent to a 16-bit word, the reverse of EvalAnswerReadPos. Example: 50 gives
+					// 32767; a value outside 0 to 100 overflows the word.
+					block.ParamWord = checked((ushort)(Convert.ToSingle(tbTargetPos.Text, Thread.CurrentThread.CurrentUICulture) * 65535.0f / 100.0f));
+				}
 			}
-			else if (sender == btnDownStep)
+			catch (FormatException err)
 			{
-				block = msg.AddBlock(0x02);
-				// The entry is halved before sending, so the device gets units of 2 degrees.
-				// Example: 90 is sent as 45. Values of 512 and more overflow the byte cast, and
-				// non-numeric text throws.
-				block.Param = (byte)(Convert.ToUInt16(tbDownDegree.Text, Thread.CurrentThread.CurrentUICulture) / 2);
+				MessageBox.Show(this, err.Message);
+				return;
 			}
-			else if (sender == btnUp)
+			catch (OverflowException err)
 			{
-				block = msg.AddBlock(0x01);
-			}
-			else if (sender == btnUpStep)
-			{
-				block = msg.AddBlock(0x01);
-				block.Param = (byte)(Convert.ToUInt16(tbUpDegree.Text, Thread.CurrentThread.CurrentUICulture) / 2);
-			}
-			else if (sender == btnStop)
-			{
-				block = msg.AddBlock(0x00);
-			}
-			else if (sender == btnPos1)
-			{
-				block = msg.AddBlock(0x03);
-			}
-			else if (sender == btnPos2)
-			{
-				block = msg.AddBlock(0x04);
-			}
-			else if (sender == btnGotoPos)
-			{
-				block = msg.AddBlock(0x05);
-				// Percent to a 16-bit word, the reverse of EvalAnswerReadPos. Example: 50 gives
-				// 32767.
-				block.ParamWord = (ushort)(Convert.ToSingle(tbTargetPos.Text, Thread.CurrentThread.CurrentUICulture) * 65535.0f / 100.0f);
+				MessageBox.Show(this, err.Message);
+				return;
 			}
 			
 			if (block != null)
@@ -1589,7 +1614,7 @@ namespace EasyMonitor
 			{
 				try
 				{
-					StreamWriter sw = new StreamWriter(saveFileDialog.FileName, false, System.Text.Encoding.Default);
+					using StreamWriter sw = new StreamWriter(saveFileDialog.FileName, false, System.Text.Encoding.Default);
 					
 					sw.WriteLine(nManu.ToString(Thread.CurrentThread.CurrentUICulture) + ";");
 					
@@ -1800,7 +1825,7 @@ namespace EasyMonitor
 			{
 				try
 				{
-					StreamWriter sw = new StreamWriter(saveFileDialog.FileName, false, System.Text.Encoding.Default);
+					using StreamWriter sw = new StreamWriter(saveFileDialog.FileName, false, System.Text.Encoding.Default);
 					
 					foreach (DataRowView drv in dataViewAddr)
 					{
@@ -1951,8 +1976,13 @@ namespace EasyMonitor
 				
 				SendMessage();
 			}
-			catch (Exception)
+			catch (Exception err)
 			{
+				// The message whose answer failed is dropped, so the messages behind it still go
+				// out.
+				msgQueue.Remove();
+				SendMessage();
+				MessageBox.Show(this, err.Message);
 			}
 		}
 		
@@ -2011,7 +2041,14 @@ namespace EasyMonitor
 			
 			if (sfd.ShowDialog(this) == DialogResult.OK)
 			{
-				WriteLog(sfd.FileName);
+				try
+				{
+					WriteLog(sfd.FileName);
+				}
+				catch (Exception err)
+				{
+					MessageBox.Show(this, err.Message);
+				}
 			}
 		}
 

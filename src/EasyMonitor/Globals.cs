@@ -138,8 +138,10 @@ namespace EasyMonitor
 				return strMissingValues;
 				
 			try {	
-				nManu = (byte)Globals.ConvertHexDezUInt32( ((string[])al[0])[0]);
+				nManu = Convert.ToByte(Globals.ConvertHexDezUInt32( ((string[])al[0])[0]));
 			} catch(FormatException) {
+				return strMissingValues;
+			} catch(OverflowException) {
 				return strMissingValues;
 			}
 

@@ -154,10 +154,12 @@ namespace Smi
 					// Refresh the checksum so the comparison with the sent message sees current
 					// bytes.
 					entry.m.CalcChecksum();
-					// First match wins, in this order: nothing sent is a timeout, a differing echo
-					// a reflection error unless the sent message is invalid, no complete answer a
-					// timeout, a bad checksum a checksum error.
-					if(msgSent.Empty) {
+					// First match wins, in this order: a framing error, nothing sent is a timeout, a
+					// differing echo a reflection error unless the sent message is invalid, no
+					// complete answer a timeout, a bad checksum a checksum error.
+					if(bFramingError) {
+						error = TransmitError.Framing;
+					} else if(msgSent.Empty) {
 						error = TransmitError.Timeout;
 					} else {
 						if(!msgSent.Invalid && !msgSent.Equals( entry.m ))
@@ -193,6 +195,8 @@ namespace Smi
 					if(clear)
 						queue.Dequeue( );
 				}
+				else
+					queue.Dequeue( );
 				return false;
 			}
 		}
@@ -229,6 +233,7 @@ namespace Smi
 					
 					if(entry.a != null) {
 						byte[] answeBuff = null;
+						Message msgAnswer = new Message();
 						
 						if( error == TransmitError.NoError ) {
 							// The answer is what follows the echo: 5 sent bytes in a 12-byte
@@ -239,9 +244,10 @@ namespace Smi
 							}
 							if(answeBuff.Length>1 && entry.m.StartByte.StdFormat && !Message.TestCheckSum( answeBuff ))
 								error = TransmitError.ChecksumError;
+							msgAnswer.SetBytes(answeBuff);
 						}
 						
-						CallbackData cd = new CallbackData(null, entry.m ,entry.o, error);
+						CallbackData cd = new CallbackData(entry.m, msgAnswer, entry.o, error);
 						if( entry.a.Invoke( cd ) ) {
 							Remove();
 							lastSent = null;

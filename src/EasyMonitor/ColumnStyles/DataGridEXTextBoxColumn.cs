@@ -210,17 +210,19 @@ namespace EasyMonitor.ColumnStyles
         DataView dv = (DataView)dataSource.List;
         DataRow dr = dv[rowNum].Row;
         // Converts to decimal text so the base class stores the value as a decimal number; the
-        // text is only rewritten when it differs from the stored value.
-        if (!dr[MappingName].ToString().Equals(num.ToString((IFormatProvider)Thread.CurrentThread.CurrentUICulture))) 
+        // text is only rewritten when it is not that decimal text already.
+        if (!TextBox.Text.Equals(num.ToString((IFormatProvider)Thread.CurrentThread.CurrentUICulture))) 
         {
             TextBox.Text = num.ToString((IFormatProvider)Thread.CurrentThread.CurrentUICulture);
         }
     }
     else  // Fehler
     {
-      // Shows the range in the column's own base, but without the "h" suffix.
-      string smin = Convert.ToString(med.Min, Base);
-      string smax = Convert.ToString(med.Max, Base);
+      // Shows the range in the column's own base, but without the "h" suffix; a base that Convert
+      // does not take shows it in decimal.
+      int nBase = (Base == 2 || Base == 8 || Base == 16) ? Base : 10;
+      string smin = Convert.ToString(med.Min, nBase);
+      string smax = Convert.ToString(med.Max, nBase);
       MessageBox.Show("Bitte geben Sie eine Zahl von " + smin +
         " bis " + smax + " ein.",  
         "Eingabefehler",  
@@ -260,10 +262,12 @@ namespace EasyMonitor.ColumnStyles
    }
    DataRow dr  = dv[rowNum].Row;
 
-   long nvalue  = -1;
+   long nvalue  = 0;
    object ov = GetColumnValueAtRow(source, rowNum);
-   // Throws for values that are not numeric, for example DBNull.
-   nvalue = Convert.ToInt64(ov, Thread.CurrentThread.CurrentUICulture);
+   // Only a number is tested for a negative value; text (Base 0) and DBNull are painted as they
+   // are.
+   if(Base != 0 && !Convert.IsDBNull(ov))
+    nvalue = Convert.ToInt64(ov, Thread.CurrentThread.CurrentUICulture);
    string  cOut = ValueToString(ov, source, rowNum);
 
    if(nvalue < 0)
