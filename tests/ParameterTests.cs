@@ -49,7 +49,7 @@ namespace EasyMonitor.Tests
 		}
 
 		[Fact]
-		public void Job6_SyncReadsParametersIntoGrid()
+		public void SyncReadsParametersIntoGrid()
 		{
 			using (MainWindow w = new MainWindow())
 			{
@@ -60,7 +60,7 @@ namespace EasyMonitor.Tests
 		}
 
 		[Fact]
-		public void Job7_EditSendReadBackAndFlagRefused()
+		public void EditSendReadBackAndFlagRefused()
 		{
 			using (MainWindow w = new MainWindow())
 			{
@@ -100,7 +100,7 @@ namespace EasyMonitor.Tests
 		}
 
 		[Fact]
-		public void Job8_SaveAndLoadParameterFiles()
+		public void SaveAndLoadParameterFiles()
 		{
 			using (MainWindow w = new MainWindow())
 			{

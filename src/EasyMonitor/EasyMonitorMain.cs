@@ -150,27 +150,27 @@ namespace EasyMonitor
 				this.SetPortStatus();
 				return;
 			}
-			catch (UnauthorizedAccessException err1)
+			catch (UnauthorizedAccessException err)
 			{
-				MessageBox.Show(this, String.Format(CultureInfo.CurrentUICulture, Resources.SerialPortCouldNotOpenError, strPort, err1.Message));
+				MessageBox.Show(this, String.Format(CultureInfo.CurrentUICulture, Resources.SerialPortCouldNotOpenError, strPort, err.Message));
 				this.SetPortStatus();
 				return;
 			}
-			catch (IOException err2)
+			catch (IOException err)
 			{
-				MessageBox.Show(this, String.Format(CultureInfo.CurrentUICulture, Resources.SerialPortCouldNotOpenError, strPort, err2.Message));
+				MessageBox.Show(this, String.Format(CultureInfo.CurrentUICulture, Resources.SerialPortCouldNotOpenError, strPort, err.Message));
 				this.SetPortStatus();
 				return;
 			}
-			catch (System.Security.SecurityException err3)
+			catch (System.Security.SecurityException err)
 			{
-				MessageBox.Show(this, String.Format(CultureInfo.CurrentUICulture, Resources.SerialPortCouldNotOpenError, strPort, err3.Message));
+				MessageBox.Show(this, String.Format(CultureInfo.CurrentUICulture, Resources.SerialPortCouldNotOpenError, strPort, err.Message));
 				this.SetPortStatus();
 				return;
 			}
-			catch (Exception err4)
+			catch (Exception err)
 			{
-				MessageBox.Show(this, String.Format(CultureInfo.CurrentUICulture, Resources.SerialPortCouldNotOpenError, strPort, err4.Message));
+				MessageBox.Show(this, String.Format(CultureInfo.CurrentUICulture, Resources.SerialPortCouldNotOpenError, strPort, err.Message));
 				this.SetPortStatus();
 				return;
 			}
@@ -197,9 +197,9 @@ namespace EasyMonitor
 					serialPortDebug.PortName = Settings.Default.ComPortDebug;
 					serialPortDebug.Open();
 				}
-				catch (Exception err5)
+				catch (Exception err)
 				{
-					MessageBox.Show(this, String.Format(CultureInfo.CurrentUICulture, "Error on opening debug serial port {0}: {1}", serialPortDebug.PortName, err5.Message));
+					MessageBox.Show(this, String.Format(CultureInfo.CurrentUICulture, "Error on opening debug serial port {0}: {1}", serialPortDebug.PortName, err.Message));
 				}
 			}
 		}
@@ -2087,8 +2087,7 @@ namespace EasyMonitor
 		{
 			InitializeComponent();
 			
-			float falsch = 50.0f;
-			tbTargetPos.Text = falsch.ToString("N2", Thread.CurrentThread.CurrentUICulture);
+			tbTargetPos.Text = 50.0f.ToString("N2", Thread.CurrentThread.CurrentUICulture);
 			
 			Sniffer.Instance.Received += Sniffer_Received;
 			

@@ -232,19 +232,19 @@ namespace Smi
 					Entry entry = queue.Peek();
 					
 					if(entry.a != null) {
-						byte[] answeBuff = null;
+						byte[] answerBuff = null;
 						Message msgAnswer = new Message();
 						
 						if( error == TransmitError.NoError ) {
 							// The answer is what follows the echo: 5 sent bytes in a 12-byte
 							// buffer leave 7.
-							answeBuff = new byte[buff.Length-lastSent.Length];
-							for(int i=0; i<answeBuff.Length; i++) {
-								answeBuff[i] = buff[i+lastSent.Length];
+							answerBuff = new byte[buff.Length-lastSent.Length];
+							for(int i=0; i<answerBuff.Length; i++) {
+								answerBuff[i] = buff[i+lastSent.Length];
 							}
-							if(answeBuff.Length>1 && entry.m.StartByte.StdFormat && !Message.TestCheckSum( answeBuff ))
+							if(answerBuff.Length>1 && entry.m.StartByte.StdFormat && !Message.TestCheckSum( answerBuff ))
 								error = TransmitError.ChecksumError;
-							msgAnswer.SetBytes(answeBuff);
+							msgAnswer.SetBytes(answerBuff);
 						}
 						
 						CallbackData cd = new CallbackData(entry.m, msgAnswer, entry.o, error);

@@ -146,7 +146,7 @@ namespace EasyMonitor.ColumnStyles
   }
   #endregion
 
-  #region public Commit
+  #region protected Commit
   protected override bool Commit(CurrencyManager dataSource, int rowNum)
   {
    // Runs only after Edit opened an editor, so a commit without one does not re-parse stale
@@ -330,7 +330,7 @@ namespace EasyMonitor.ColumnStyles
   }
   #endregion
 
-  #region protected UpdatUI
+  #region protected UpdateUI
   //  provides control over the user interface when a DataGrid control scrolls.
   //  instant text is the text that was typed in so far when the edit occurred -- it may be empty.
   protected override void UpdateUI(CurrencyManager source, int rowNum, string instantText)
