@@ -60,7 +60,7 @@ namespace EasyMonitor
             {
                 // Buttons are matched by Name, so the number must be the same text that
                 // CreateControls wrote from Manu; if none matches, every button is cleared.
-                string strNumSel = value.ToString((IFormatProvider)Thread.CurrentThread.CurrentUICulture);
+                string strNumSel = value.ToString(Thread.CurrentThread.CurrentUICulture);
                 // nSelection is not set here; it changes only through the CheckedChanged handler
                 // of the button that becomes checked.
                 foreach(Control ctrl in Controls)

@@ -374,7 +374,7 @@ namespace EasyMonitor
 				nActualPos = cb.msgAnswer[0].ParamWord;
 				
 				// Scales the 16-bit position to percent, e.g. 32768 * 100 / 65535 gives 50.00.
-				float position = (float)cb.msgAnswer[0].ParamWord;
+				float position = cb.msgAnswer[0].ParamWord;
 				position *= 100.0f;
 				position /= 65535.0f;
 				
@@ -703,7 +703,7 @@ namespace EasyMonitor
 						
 						// After a write, the value read back is compared with the value sent. A
 						// difference is flagged on the cell and not overwritten.
-						if (pd.bValueSet && ((long)pd.nValue != paramsRow.Wert))
+						if (pd.bValueSet && (pd.nValue != paramsRow.Wert))
 						{
 							paramsRow.SetColumnError(smiData.Params.WertColumn, "Der Wert " + Convert.ToString((long)pd.nValue, 16).PadLeft(paramsRow.Länge * 2, '0') + "h wurde nicht übernommen.");
 						}
@@ -1799,7 +1799,7 @@ namespace EasyMonitor
 					Message.Block block = msg.AddBlock(0x1d);
 					block.ParamDWord = addrRow.ID;
 					block = msg.AddBlock(0x1c);
-					block.Param = (byte)addrRow.Slave;
+					block.Param = addrRow.Slave;
 					
 					SendMessage(msg, new MessageQueue.AnswerData(EvalAnswerAckNack), null);
 					

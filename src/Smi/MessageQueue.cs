@@ -1,4 +1,3 @@
-using Smi;
 using System;
 using System.Collections.Generic;
 using System.Collections;

@@ -207,13 +207,11 @@ namespace EasyMonitor.ColumnStyles
 
     if (!bErr)
     {
-        DataView dv = (DataView)dataSource.List;
-        DataRow dr = dv[rowNum].Row;
         // Converts to decimal text so the base class stores the value as a decimal number; the
         // text is only rewritten when it is not that decimal text already.
-        if (!TextBox.Text.Equals(num.ToString((IFormatProvider)Thread.CurrentThread.CurrentUICulture))) 
+        if (!TextBox.Text.Equals(num.ToString(Thread.CurrentThread.CurrentUICulture))) 
         {
-            TextBox.Text = num.ToString((IFormatProvider)Thread.CurrentThread.CurrentUICulture);
+            TextBox.Text = num.ToString(Thread.CurrentThread.CurrentUICulture);
         }
     }
     else  // Fehler
