@@ -369,7 +369,7 @@ namespace EasyMonitor
 				return false;
 			
 			// 0xef marks a data answer. Any other start byte counts as no position.
-			if (cb.msgAnswer.StartByte.Byte == 0xef)
+			if (cb.msgAnswer.StartByte.Byte == Message.DATA_ANSWER)
 			{
 				nActualPos = cb.msgAnswer[0].ParamWord;
 				
@@ -507,7 +507,7 @@ namespace EasyMonitor
 				DataRowView drv = dataViewParams[nRow];
 				SMIData.ParamsRow paramsRow = (SMIData.ParamsRow)drv.Row;	// throws InvalidCastException
 				
-				if ((paramsRow.ReadWrite & 0x01) != 0)
+				if ((paramsRow.ReadWrite & Globals.PARAM_ACCESS_READ) != 0)
 					return nRow;
 				
 				++nRow;
@@ -598,7 +598,7 @@ namespace EasyMonitor
 			{
 				if (cb.msgAnswer[0].Cmd == 0x01)	// Antwort Parameter
 				{
-					if (cb.msgAnswer.StartByte.Byte == 0xef)
+					if (cb.msgAnswer.StartByte.Byte == Message.DATA_ANSWER)
 					{
 						ParamData pd = new ParamData();
 						// Only the low nibble of the sync answer is taken as the manufacturer
@@ -626,7 +626,7 @@ namespace EasyMonitor
 							DataRowView drv = dataViewParams[pd.nRow];
 							SMIData.ParamsRow paramsRow = (SMIData.ParamsRow)drv.Row;	// throws InvalidCastException
 							
-							if ((paramsRow.ReadWrite & 0x01) != 0)
+							if ((paramsRow.ReadWrite & Globals.PARAM_ACCESS_READ) != 0)
 							{
 								paramsRow.ClearErrors();
 								
@@ -665,7 +665,7 @@ namespace EasyMonitor
 				}
 				else if (cb.msgAnswer[0].Cmd == 0x1f)	// Antwort
 				{
-					if (cb.msgAnswer.StartByte.Byte == 0xef)
+					if (cb.msgAnswer.StartByte.Byte == Message.DATA_ANSWER)
 					{
 						ParamData pd = cb.O as ParamData;
 						
@@ -720,7 +720,7 @@ namespace EasyMonitor
 							{
 								paramsRow = (SMIData.ParamsRow)dataViewParams[pd.nRow].Row;	// throws InvalidCastException
 								
-								if ((paramsRow.ReadWrite & 0x01) != 0)
+								if ((paramsRow.ReadWrite & Globals.PARAM_ACCESS_READ) != 0)
 								{
 									paramsRow.ClearErrors();
 									
@@ -771,7 +771,7 @@ namespace EasyMonitor
 			// cb.O holds the view index given by btnSendParams_Click.
 			SMIData.ParamsRow paramsRow = (SMIData.ParamsRow)dataViewParams[(int)cb.O].Row;	// throws InvalidCastException
 			// Write-only rows get no read-back, so they are confirmed here from the ACK.
-			if ((paramsRow.ReadWrite & 0x01) == 0)
+			if ((paramsRow.ReadWrite & Globals.PARAM_ACCESS_READ) == 0)
 			{
 				if (cb.msgAnswer.IsACK())
 				{
@@ -861,7 +861,7 @@ namespace EasyMonitor
 					
 					byte[] b = ssSlave.list[n];
 					
-					if (b[0] != 0xef)
+					if (b[0] != Message.DATA_ANSWER)
 						return 0;
 					
 					Message msg = new Message();
@@ -884,7 +884,7 @@ namespace EasyMonitor
 
 					byte[] b = ssID.list[n];
 					
-					if (b[0] != 0xef)
+					if (b[0] != Message.DATA_ANSWER)
 						return 0;
 					
 					Message msg = new Message();
@@ -925,7 +925,7 @@ namespace EasyMonitor
 					// frames.
 					ssData.ssSlave.list.Add((byte[])cb.msgAnswer.GetBytes().Clone());
 					
-					if (cb.msgAnswer.StartByte.Byte != 0xef)	//Antwort ist keine gültige Antwort
+					if (cb.msgAnswer.StartByte.Byte != Message.DATA_ANSWER)	//Antwort ist keine gültige Antwort
 						EvalAnswerAckNack(cb);	// nurum den Fehler zu melden
 				}
 				
@@ -960,7 +960,7 @@ namespace EasyMonitor
 				{
 					ssData.ssID.list.Add((byte[])cb.msgAnswer.GetBytes().Clone());
 
-					if (cb.msgAnswer.StartByte.Byte != 0xef)	//Antwort ist keine gültige Antwort
+					if (cb.msgAnswer.StartByte.Byte != Message.DATA_ANSWER)	//Antwort ist keine gültige Antwort
 						EvalAnswerAckNack(cb);	// ums den Fehler zu melden
 				}
 				
@@ -1516,11 +1516,11 @@ namespace EasyMonitor
 			{
 				SMIData.ParamsRow paramsRow = (SMIData.ParamsRow)dataViewParams[i].Row;	// throws InvalidCastException
 				
-				if ((paramsRow.ReadWrite & 0x02) != 0 && !paramsRow.HasErrors)
+				if ((paramsRow.ReadWrite & Globals.PARAM_ACCESS_WRITE) != 0 && !paramsRow.HasErrors)
 				{
 					// Rows that can be read back are sent only when edited. Write-only rows are
 					// always sent, since their device value is not known.
-					if (paramsRow.RowState == DataRowState.Modified || (paramsRow.ReadWrite & 0x01) == 0)
+					if (paramsRow.RowState == DataRowState.Modified || (paramsRow.ReadWrite & Globals.PARAM_ACCESS_READ) == 0)
 					{
 						paramsRow.ClearErrors();
 						
@@ -1559,7 +1559,7 @@ namespace EasyMonitor
 						
 						SendMessage(msg, new MessageQueue.AnswerData(EvalAnswerSetParameter), i); // Index auf Tabelle als Objekt mitgeben 
 						
-						if ((paramsRow.ReadWrite & 0x01) != 0)
+						if ((paramsRow.ReadWrite & Globals.PARAM_ACCESS_READ) != 0)
 						{
 							// lesen des gesendeten Wertes nur wenn Read erlaubt
 							
@@ -2221,7 +2221,7 @@ namespace EasyMonitor
 				if (e.ColumnIndex == 2)
 				{
 					// Hidden or non-writable parameters cannot be edited.
-					if (!paramsRow.Sichtbar || (paramsRow.ReadWrite & 0x02) == 0)
+					if (!paramsRow.Sichtbar || (paramsRow.ReadWrite & Globals.PARAM_ACCESS_WRITE) == 0)
 						e.Cancel = true;
 				}
 			}

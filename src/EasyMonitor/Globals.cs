@@ -210,7 +210,7 @@ namespace EasyMonitor
 									lValue = Globals.ConvertHexDezInt64(cols[5]);
 									// Accepting first makes the later assignment leave the row
 									// Modified, with -1 as its original value.
-									if((bAccess & 0x2)!=0) {
+									if((bAccess & Globals.PARAM_ACCESS_WRITE)!=0) {
 										pr.AcceptChanges();
 									}
 									pr.Wert = lValue;

@@ -20,7 +20,7 @@ namespace Smi
 	{
 		public const byte ACK	= 0x3f;
 		public const byte NACK	= 0x30;
-		const byte DATA_ANSWER	= 0xef;
+		public const byte DATA_ANSWER	= 0xef;
 		const byte ANSWER_BIT	= 0x20;
 		const byte MORE_BLOCKS	= 0x80;
 		const int DIAG_LENGTH	= 5;

@@ -85,7 +85,7 @@ namespace BusSim
 				return null;
 			}
 			Message m = new Message(true);
-			m.StartByte.Byte = 0xef;
+			m.StartByte.Byte = Message.DATA_ANSWER;
 			Message.Block a = m.AddBlock(b.Cmd);
 			uint value;
 			if (b.Cmd == 0x01)
